@@ -1,0 +1,161 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using CncEditor.View;
+using LanguageEditor.Configuration;
+using LanguageEditor.Language;
+using LanguageEditor.View;
+using Xunit;
+
+namespace LanguageEditor.Tests
+{
+	/// <summary>
+	/// Drives the main window as a user does, through its menus and controls; needs a display
+	/// (Xvfb).
+	/// </summary>
+	public class MainFormTests : IDisposable
+	{
+		private readonly string path = LanguageFolder.Create();
+		private readonly MainForm form;
+		private readonly DataGridView grid;
+
+		public MainFormTests()
+		{
+			ApplicationSettings.Default.LanguagesPath = path;
+			ApplicationSettings.Default.SourceLanguage = "de-DE";
+			ApplicationSettings.Default.TargetLanguage = "en-US";
+			form = new MainForm();
+			form.Show();
+			Application.DoEvents();
+			grid = (DataGridView)form.Controls["translationGridView"];
+		}
+
+		/// <summary>
+		/// The form's handler of the static TranslationItem.Modified goes with it, so that the
+		/// edits of later tests do not reach a closed window.
+		/// </summary>
+		public void Dispose()
+		{
+			var handlers = (Delegate)typeof(TranslationItem).GetField("Modified", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+			foreach (Delegate handler in handlers.GetInvocationList().Where(h => h.Target == form))
+			{
+				TranslationItem.Modified -= (TranslationItem.ModifiedEventHandler)handler;
+			}
+			form.Dispose();
+		}
+
+		private ToolStripMenuItem MenuItem(string menu, string name)
+		{
+			var item = (ToolStripMenuItem)form.MainMenuStrip.Items[menu];
+			return (ToolStripMenuItem)item.DropDownItems[name];
+		}
+
+		/// <summary>
+		/// Runs the action, which opens a modal dialog, and lets answer handle the dialog.
+		/// </summary>
+		private static void WithDialog<T>(Action action, Action<T> answer) where T : Form
+		{
+			var timer = new Timer { Interval = 50 };
+			timer.Tick += (sender, e) =>
+			{
+				T dialog = Application.OpenForms.OfType<T>().FirstOrDefault();
+				if (dialog != null && dialog.Visible)
+				{
+					timer.Stop();
+					answer(dialog);
+				}
+			};
+			timer.Start();
+			action();
+			timer.Dispose();
+		}
+
+		private string Cell(int row, string column)
+		{
+			return (string)grid.Rows[row].Cells[column].Value;
+		}
+
+		[Fact]
+		public void StartShowsTheFolderInTheGrid()
+		{
+			Assert.Equal(string.Format("LanguageEditor ({0})", path), form.Text);
+			Assert.Equal("4 of 4", form.Controls["labelEntryCount"].Text);
+			Assert.Equal("From: German (Germany)", grid.Columns["From"].HeaderText);
+			Assert.Equal("Help.About", Cell(0, "Id"));
+			Assert.Equal("About", Cell(0, "To"));
+
+			form.Controls["textBoxFilter"].Text = "beenden";
+			Assert.Equal("1 of 4", form.Controls["labelEntryCount"].Text);
+			Assert.Equal("Menu.Quit", Cell(0, "Id"));
+		}
+
+		[Fact]
+		public void ReplaceChangesOnlyTheSelectedTranslations()
+		{
+			grid.CurrentCell = grid.Rows[1].Cells["To"];
+			grid.Rows[3].Cells["To"].Selected = true;
+			WithDialog<ReplaceDialog>(() => MenuItem("editToolStripMenuItem", "replaceMenuItem").PerformClick(), dialog =>
+			{
+				dialog.Controls["textBoxFind"].Text = "e";
+				dialog.Controls["textBoxReplace"].Text = "3";
+				((Button)dialog.Controls["buttonOk"]).PerformClick();
+			});
+
+			Assert.Equal("Op3n", Cell(1, "To"));
+			Assert.Equal("Sav3", Cell(3, "To"));
+			Assert.Equal("About", Cell(0, "To"));
+			Assert.EndsWith("*", form.Text.Split('(')[0].Trim());
+		}
+
+		[Fact]
+		public void OtherLanguageBecomesTheTargetAndIsSavedInItsOwnFolder()
+		{
+			ToolStripMenuItem to = MenuItem("languageToolStripMenuItem", "toToolStripMenuItem");
+			to.ShowDropDown();
+			WithDialog<LanguageSelection>(() => to.DropDownItems.Cast<ToolStripItem>().Last().PerformClick(), dialog =>
+			{
+				var list = (ListBox)dialog.Controls["listBoxCultures"];
+				list.SelectedIndex = list.FindStringExact("French (France)");
+				((Button)dialog.Controls["buttonOk"]).PerformClick();
+			});
+			Assert.Equal("To: French (France)", grid.Columns["To"].HeaderText);
+			Assert.Equal("fr-FR", ApplicationSettings.Default.TargetLanguage);
+
+			grid.Rows[1].Cells["To"].Value = "Ouvrir";
+			MenuItem("fileToolStripMenuItem", "saveToolStripMenuItem").PerformClick();
+
+			Assert.Contains(">Ouvrir<", File.ReadAllText(Path.Combine(path, "fr-FR", "Menu.xml")));
+			Assert.Equal(string.Format("LanguageEditor ({0})", path), form.Text);
+		}
+
+		[Fact]
+		public void CsvImportUpdatesKnownEntriesAndExportWritesSourceAndTarget()
+		{
+			string csv = Path.Combine(path, "..", "import.csv");
+			File.WriteAllText(csv, "Id;de-DE;en-US\nMenu.Quit;Beenden;Exit###~SEMICOLON~###now\nMenu.Unknown;X;Y\n");
+			form.ImportCsv(csv);
+			Assert.Equal("Exit;now", Cell(2, "To"));
+
+			string export = Path.Combine(path, "..", "export.csv");
+			form.ExportCsv(export);
+			string[] lines = File.ReadAllLines(export);
+			Assert.Equal("Id;de-DE;en-US", lines[0]);
+			Assert.Contains("Menu.Quit;Beenden;Exit###~SEMICOLON~###now", lines);
+			Assert.Equal(5, lines.Length);
+		}
+
+		[Fact]
+		public void AboutShowsNameAndVersion()
+		{
+			string text = null;
+			WithDialog<AboutDialog>(() => MenuItem("helpToolStripMenuItem", "aboutToolStripMenuItem").PerformClick(), dialog =>
+			{
+				text = dialog.Controls["labelProduct"].Text;
+				((Button)dialog.Controls["buttonOk"]).PerformClick();
+			});
+			Assert.Equal("LanguageEditor\nVersion 1.0.0.0", text);
+		}
+	}
+}

@@ -1,0 +1,4 @@
+using Xunit;
+
+// The tests share ApplicationSettings.Default and the windows of one display.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]

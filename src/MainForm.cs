@@ -654,6 +654,7 @@ namespace LanguageEditor
 
             // Render the result.
             UpdateGridView();
+            UpdateCaption();
         }
 
         private void HandleCsvExport()

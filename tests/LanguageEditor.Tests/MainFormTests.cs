@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -92,6 +93,19 @@ namespace LanguageEditor.Tests
 		}
 
 		[Fact]
+		public void FilterBoxValuesRoundTripToFilterModes()
+		{
+			var box = (ComboBox)form.Controls["filterModeComboBox"];
+			var modes = new List<TranslationFilterMode>
+			{
+				TranslationFilterMode.ShowAll, TranslationFilterMode.ShowUnprocessedOnly,
+				TranslationFilterMode.ShowModifiedOnly, TranslationFilterMode.ShowEmptyOnly
+			};
+			Assert.Equal(modes, box.Items.Cast<string>().Select(text => text.FromDisplayString()).ToList());
+			Assert.Equal("Show all", box.SelectedItem);
+		}
+
+		[Fact]
 		public void ReplaceChangesOnlyTheSelectedTranslations()
 		{
 			grid.CurrentCell = grid.Rows[1].Cells["To"];
@@ -137,6 +151,7 @@ namespace LanguageEditor.Tests
 			File.WriteAllText(csv, "Id;de-DE;en-US\nMenu.Quit;Beenden;Exit###~SEMICOLON~###now\nMenu.Unknown;X;Y\n");
 			form.ImportCsv(csv);
 			Assert.Equal("Exit;now", Cell(2, "To"));
+			Assert.Contains("LanguageEditor * (", form.Text);
 
 			string export = Path.Combine(path, "..", "export.csv");
 			form.ExportCsv(export);

@@ -323,8 +323,8 @@ namespace LanguageEditor
 
         private void OnFileDropDownOpening(object sender, EventArgs e)
         {
-            // Save is enabled only while the pool has unsaved changes. The state is refreshed each
-            // time the menu opens.
+            // Save is enabled only while the pool has unsaved changes; UpdateCaption keeps it so
+            // between openings.
             saveToolStripMenuItem.Enabled = languagePool.Modified;
         }
 
@@ -714,6 +714,7 @@ namespace LanguageEditor
             // Produces a caption such as "LanguageEditor * (folder)". The star appears only while
             // the pool reports modified content.
             Text = string.Format("{0}{1} ({2})", "LanguageEditor", modifiedSuffix, ApplicationSettings.Default.LanguagesPath);
+            saveToolStripMenuItem.Enabled = languagePool.Modified;
         }
 
         #endregion
@@ -722,12 +723,10 @@ namespace LanguageEditor
 
         private bool HasUnsavedChanges()
         {
-            // Only the items behind the current grid rows are checked, which means the visible
-            // items under the active filter.
-            for (int i = 0; i < translationGridView.Rows.Count; ++i)
+            // Every entry is checked, also those that the active filter hides.
+            foreach (Entry entry in languagePool.Dictionary.Entries)
             {
-                TranslationItem item = GetItemByRow(i);
-                if (item.IsModified)
+                if (entry.Modified)
                 {
                     return true;
                 }

@@ -54,14 +54,15 @@ namespace LanguageEditor.Tests
 		}
 
 		/// <summary>
-		/// Runs the action, which opens a modal dialog, and lets answer handle the dialog.
+		/// Runs the action, which opens a modal dialog, and lets answer handle the dialog. Mono's
+		/// message boxes and folder dialogs are forms of internal types: T is then Form.
 		/// </summary>
-		private static void WithDialog<T>(Action action, Action<T> answer) where T : Form
+		private void WithDialog<T>(Action action, Action<T> answer) where T : Form
 		{
 			var timer = new Timer { Interval = 50 };
 			timer.Tick += (sender, e) =>
 			{
-				T dialog = Application.OpenForms.OfType<T>().FirstOrDefault();
+				T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f != form);
 				if (dialog != null && dialog.Visible)
 				{
 					timer.Stop();
@@ -73,9 +74,27 @@ namespace LanguageEditor.Tests
 			timer.Dispose();
 		}
 
+		private static void ClickButton(Control parent, string text)
+		{
+			foreach (Control control in parent.Controls)
+			{
+				if (control is Button && control.Text == text)
+				{
+					((Button)control).PerformClick();
+					return;
+				}
+				ClickButton(control, text);
+			}
+		}
+
 		private string Cell(int row, string column)
 		{
 			return (string)grid.Rows[row].Cells[column].Value;
+		}
+
+		private string[] Column(string column)
+		{
+			return Enumerable.Range(0, grid.Rows.Count).Select(row => Cell(row, column)).ToArray();
 		}
 
 		[Fact]
@@ -142,6 +161,88 @@ namespace LanguageEditor.Tests
 
 			Assert.Contains(">Ouvrir<", File.ReadAllText(Path.Combine(path, "fr-FR", "Menu.xml")));
 			Assert.Equal(string.Format("LanguageEditor ({0})", path), form.Text);
+		}
+
+		[Fact]
+		public void SaveStaysEnabledForEditsAfterTheFileMenuWasOpenedUnmodified()
+		{
+			ToolStripMenuItem file = (ToolStripMenuItem)form.MainMenuStrip.Items["fileToolStripMenuItem"];
+			file.ShowDropDown();
+			file.HideDropDown();
+			grid.Rows[1].Cells["To"].Value = "Open file";
+			MenuItem("fileToolStripMenuItem", "saveToolStripMenuItem").PerformClick();
+
+			Assert.Contains(">Open file<", File.ReadAllText(Path.Combine(path, "en-US", "Menu.xml")));
+		}
+
+		[Fact]
+		public void ClosingAsksAboutEditsThatTheFilterHides()
+		{
+			grid.Rows[1].Cells["To"].Value = "Open file";
+			form.Controls["textBoxFilter"].Text = "beenden";
+			string caption = null;
+			WithDialog<Form>(() => form.Close(), dialog =>
+			{
+				caption = dialog.Text;
+				ClickButton(dialog, "Cancel");
+			});
+
+			Assert.Equal("Unsaved Content", caption);
+			Assert.True(form.Visible);
+		}
+
+		[Fact]
+		public void TakeFromCopiesTheSourceTextOfTheSelectedRow()
+		{
+			grid.CurrentCell = grid.Rows[2].Cells["To"];
+			ToolStripMenuItem edit = (ToolStripMenuItem)form.MainMenuStrip.Items["editToolStripMenuItem"];
+			edit.ShowDropDown();
+			MenuItem("editToolStripMenuItem", "takeFromAsTranslationMenuItem").PerformClick();
+
+			Assert.Equal("Beenden", Cell(2, "To"));
+			Assert.Equal("Open", Cell(1, "To"));
+		}
+
+		[Fact]
+		public void HeaderClickSortsByTheColumnAndASecondClickDescending()
+		{
+			var click = new DataGridViewCellMouseEventArgs(grid.Columns["To"].Index, -1, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+			MethodInfo onClick = typeof(DataGridView).GetMethod("OnColumnHeaderMouseClick", BindingFlags.Instance | BindingFlags.NonPublic);
+			onClick.Invoke(grid, new object[] { click });
+			Assert.Equal(new[] { "", "About", "Open", "Save" }, Column("To"));
+
+			onClick.Invoke(grid, new object[] { click });
+			Assert.Equal(new[] { "Save", "Open", "About", "" }, Column("To"));
+		}
+
+		[Fact]
+		public void SaveToWritesEveryCultureIntoLanguagesBesideTheCurrentFolder()
+		{
+			string parent = Path.Combine(Path.GetDirectoryName(path), "Game");
+			Directory.CreateDirectory(parent);
+			string texts = Path.Combine(parent, "Texts");
+			Directory.Move(path, texts);
+			ApplicationSettings.Default.LanguagesPath = texts;
+			WithDialog<Form>(() => MenuItem("fileToolStripMenuItem", "saveToToolStripMenuItem").PerformClick(), dialog => ClickButton(dialog, "OK"));
+
+			string languages = Path.Combine(parent, "Languages");
+			Assert.True(File.Exists(Path.Combine(languages, "de-DE", "Menu.xml")));
+			Assert.True(File.Exists(Path.Combine(languages, "en-US", "Help.xml")));
+			Assert.Equal(string.Format("LanguageEditor ({0})", languages), form.Text);
+		}
+
+		[Fact]
+		public void OpenLoadsTheFolderThatTheDialogStartsAt()
+		{
+			string other = LanguageFolder.Create();
+			File.Delete(Path.Combine(other, "de-DE", "Help.xml"));
+			File.Delete(Path.Combine(other, "en-US", "Help.xml"));
+			ApplicationSettings.Default.LanguagesPath = other;
+			WithDialog<Form>(() => MenuItem("fileToolStripMenuItem", "openMenuItem").PerformClick(), dialog => ClickButton(dialog, "OK"));
+
+			Assert.Equal(string.Format("LanguageEditor ({0})", other), form.Text);
+			Assert.Equal("3 of 3", form.Controls["labelEntryCount"].Text);
+			Assert.Equal("Menu.Open", Cell(0, "Id"));
 		}
 
 		[Fact]

@@ -5,6 +5,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using LanguageEditor.Configuration;
@@ -542,8 +543,8 @@ namespace LanguageEditor
         {
             languagePool.FilterChanged += OnLanguagePoolFilterChanged;
             // Modified is a static event, so this form is notified for every TranslationItem,
-            // including items not currently visible. InvalidateGridViewRow then receives index -1
-            // from IndexOf.
+            // including items not currently visible. InvalidateGridViewRow finds no row for those
+            // and leaves the grid alone.
             TranslationItem.Modified += OnTranslationItemModified;
         }
 
@@ -738,8 +739,8 @@ namespace LanguageEditor
         {
             try
             {
-                // If saving throws UnauthorizedAccessException, the message is shown but e.Cancel
-                // stays false, so the form still closes.
+                // If saving throws UnauthorizedAccessException, the message is shown and the form
+                // stays open, so the edits can still be saved to another folder.
                 switch (AskForSavingUnsavedChanges())
                 {
                     case DialogResult.Cancel:
@@ -758,6 +759,7 @@ namespace LanguageEditor
             catch (UnauthorizedAccessException)
             {
                 HandleAccessException();
+                e.Cancel = true;
             }
         }
 
@@ -779,7 +781,10 @@ namespace LanguageEditor
         private void InvalidateGridViewRow(TranslationItem item)
         {
             int rowIndex = languagePool.VisibleItems.IndexOf(item);
-            InvalidateGridViewRow(rowIndex);
+            if (rowIndex >= 0)
+            {
+                InvalidateGridViewRow(rowIndex);
+            }
         }
 
         /// <summary>
@@ -1080,9 +1085,10 @@ namespace LanguageEditor
                 return;
             }
 
-            foreach (DataGridViewCell cell in translationGridView.SelectedCells)
+            // A row with several selected cells is replaced once.
+            foreach (int rowIndex in translationGridView.SelectedCells.Cast<DataGridViewCell>().Select(cell => cell.OwningRow.Index).Distinct())
             {
-                TranslationItem item = GetItemByRow(cell.OwningRow.Index);
+                TranslationItem item = GetItemByRow(rowIndex);
                 item.Translation = item.Translation.Replace(dialog.FindText, dialog.ReplaceText);
             }
 

@@ -54,19 +54,25 @@ namespace LanguageEditor.Tests
 		}
 
 		/// <summary>
-		/// Runs the action, which opens a modal dialog, and lets answer handle the dialog. Mono's
-		/// message boxes and folder dialogs are forms of internal types: T is then Form.
+		/// Runs the action, which opens modal dialogs one after another, and lets the answers
+		/// handle them in turn. Mono's message boxes and folder dialogs are forms of internal
+		/// types: T is then Form.
 		/// </summary>
-		private void WithDialog<T>(Action action, Action<T> answer) where T : Form
+		private void WithDialog<T>(Action action, params Action<T>[] answers) where T : Form
 		{
+			var answered = new List<T>();
 			var timer = new Timer { Interval = 50 };
 			timer.Tick += (sender, e) =>
 			{
-				T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f != form);
+				T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f != form && !answered.Contains(f));
 				if (dialog != null && dialog.Visible)
 				{
-					timer.Stop();
-					answer(dialog);
+					answered.Add(dialog);
+					if (answered.Count == answers.Length)
+					{
+						timer.Stop();
+					}
+					answers[answered.Count - 1](dialog);
 				}
 			};
 			timer.Start();
@@ -125,19 +131,20 @@ namespace LanguageEditor.Tests
 		}
 
 		[Fact]
-		public void ReplaceChangesOnlyTheSelectedTranslations()
+		public void ReplaceChangesEachSelectedTranslationOnce()
 		{
 			grid.CurrentCell = grid.Rows[1].Cells["To"];
+			grid.Rows[1].Cells["Id"].Selected = true;
 			grid.Rows[3].Cells["To"].Selected = true;
 			WithDialog<ReplaceDialog>(() => MenuItem("editToolStripMenuItem", "replaceMenuItem").PerformClick(), dialog =>
 			{
 				dialog.Controls["textBoxFind"].Text = "e";
-				dialog.Controls["textBoxReplace"].Text = "3";
+				dialog.Controls["textBoxReplace"].Text = "e3";
 				((Button)dialog.Controls["buttonOk"]).PerformClick();
 			});
 
-			Assert.Equal("Op3n", Cell(1, "To"));
-			Assert.Equal("Sav3", Cell(3, "To"));
+			Assert.Equal("Ope3n", Cell(1, "To"));
+			Assert.Equal("Save3", Cell(3, "To"));
 			Assert.Equal("About", Cell(0, "To"));
 			Assert.EndsWith("*", form.Text.Split('(')[0].Trim());
 		}
@@ -189,6 +196,34 @@ namespace LanguageEditor.Tests
 
 			Assert.Equal("Unsaved Content", caption);
 			Assert.True(form.Visible);
+		}
+
+		[Fact]
+		public void ClosingStaysOpenWhenTheEditsCannotBeSaved()
+		{
+			grid.Rows[1].Cells["To"].Value = "Open file";
+			// A folder where the file belongs cannot be written to, not even by root.
+			string menu = Path.Combine(path, "en-US", "Menu.xml");
+			File.Delete(menu);
+			Directory.CreateDirectory(menu);
+			var captions = new List<string>();
+			WithDialog<Form>(() => form.Close(),
+				dialog => { captions.Add(dialog.Text); ClickButton(dialog, "Yes"); },
+				dialog => { captions.Add(dialog.Text); ClickButton(dialog, "OK"); });
+
+			Assert.Equal(new[] { "Unsaved Content", "Saving Error" }, captions);
+			Assert.True(form.Visible);
+		}
+
+		[Fact]
+		public void AnEditInAnotherPoolLeavesTheWindowAsItIs()
+		{
+			var other = new LanguagePool();
+			other.LoadFromFolder(LanguageFolder.Create());
+			other.VisibleItems[0].Translation = "Info";
+
+			Assert.Equal(string.Format("LanguageEditor ({0})", path), form.Text);
+			Assert.Equal("About", Cell(0, "To"));
 		}
 
 		[Fact]

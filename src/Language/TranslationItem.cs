@@ -105,7 +105,7 @@ namespace LanguageEditor.Language
 			{
 				return false;
 			}
-			return entry.GetWordsByCulture(culture).Any(w => w.Modified == true);
+			return entry.GetWordsByCulture(culture).Any(w => w.Modified);
 		}
 
 		public void RevertTranslation()

@@ -569,7 +569,7 @@ namespace LanguageEditor
             // The button is pushed one pixel right and one pixel up so it covers the text box
             // border. A client area of 474 by 16 gives an 18 by 18 button at x = 474 - 18 + 1 =
             // 457, y = -1.
-            clearFilterButton.Location = new Point(textBoxFilter.ClientSize.Width - clearFilterButton.Width + 1, 0 - 1);
+            clearFilterButton.Location = new Point(textBoxFilter.ClientSize.Width - clearFilterButton.Width + 1, -1);
             clearFilterButton.Cursor = Cursors.Default;
             clearFilterButton.BackColor = Color.Transparent;
             clearFilterButton.FlatStyle = FlatStyle.Flat;
